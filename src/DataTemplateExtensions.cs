@@ -1,0 +1,14 @@
+using Microsoft.Maui.Controls;
+namespace DevExpress.Maui.Core.Internal {
+    public static class DataTemplateExtensions {
+        /// <summary>
+        /// A selector is resolved against this item and container; a plain template is returned as
+        /// is.
+        /// </summary>
+        public static DataTemplate SelectTemplate(this DataTemplate x, object item, BindableObject container) {
+            if (x is DataTemplateSelector selector)
+                return selector.SelectTemplate(item, container);
+            return x;
+        }
+    }
+}
