@@ -67,9 +67,12 @@ namespace DevExpress.Maui.Core.Tests {
             styled.SetBinding(Label.TextProperty, (Binding)new OnScreenWidthExtension { Medium = "m", ExtraLarge = "xl" }.ProvideValue(P(S(Label.TextProperty), null)));
             Assert.Equal("m", label.Text);
             Assert.Equal("m", styled.Text);
+            bool onMain = false;
+            label.PropertyChanged += (s, a) => onMain = !label.Dispatcher.IsDispatchRequired;
             AndroidDevice.SetDisplay(1300, 3000, 1);
             Flush();
             Assert.Equal("l", label.Text);
+            Assert.True(onMain);
             Assert.Equal("xl", styled.Text);
         }
 
@@ -90,6 +93,7 @@ namespace DevExpress.Maui.Core.Tests {
             object C(double size, params object[] v) => ON.ScreenSizeCore(size, "f", v[0], v[1], v[2], v[3], v[4], 1, 2, 3, 4);
             Assert.Equal("m", C(2, "xs", "s", "m", "l", "xl"));
             Assert.Equal("s", C(3.5, "xs", "s", U, U, "xl"));
+            Assert.Equal("xs", C(0.5, "xs", U, U, U, "xl"));
             Assert.Equal("l", C(0.5, U, U, U, "l", "xl"));
             Assert.Equal("f", C(9, U, U, U, U, U));
         }
