@@ -1,4 +1,6 @@
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Hosting;
+using Microsoft.Maui.LifecycleEvents;
 
 namespace DevExpress.Maui.Core {
     public static class MauiAppBuilderExtensions {
@@ -8,6 +10,21 @@ namespace DevExpress.Maui.Core {
         /// </summary>
         public static MauiAppBuilder UseDevExpress(this MauiAppBuilder builder) {
             builder.ConfigureMauiHandlers(handlers => Internal.DevExpressHandlers.SetHandlers(handlers));
+#if __ANDROID__
+            var platformThemeManager = new Internal.PlatformThemeManager();
+            builder.Services.AddSingleton<Internal.IPlatformThemeManager>(platformThemeManager);
+            bool initialized = false;
+            builder.ConfigureLifecycleEvents(events => events.AddAndroid(android => android.OnCreate((activity, bundle) => {
+                // The application's handler, which gives the palette's context, exists once the
+                // platform creates an activity.
+                if(!initialized) {
+                    initialized = true;
+                    platformThemeManager.Initialize();
+                }
+                platformThemeManager.CurrentActivity = activity;
+                platformThemeManager.OnActivityCreated();
+            })));
+#endif
             return builder;
         }
     }

@@ -19,6 +19,7 @@ namespace DevExpress.Maui.Core.Tests {
             builder.UseDevExpress();
             var result = builder.Build();
             result.Services.GetRequiredService<IMauiHandlersFactory>();
+            AndroidDevice.Launch(result);
             return result;
         });
         public static MauiApp App => app.Value;

@@ -30,8 +30,8 @@ namespace Android.StandIn {
         public static Activity CurrentActivity { get; private set; }
 
         /// <summary>
-        /// Boots the device once: the main looper thread with its dispatcher, the display, and
-        /// Essentials' file system, display and device info.
+        /// Boots the device once: the main looper thread with its dispatcher, the display, the
+        /// wallpaper palette, and Essentials' file system, display and device info.
         /// </summary>
         public static void Start() {
             lock(sync) {
@@ -46,6 +46,7 @@ namespace Android.StandIn {
                 SetEssentials(typeof(DeviceDisplay), display);
                 SetEssentials(typeof(DeviceInfo), new DeviceInfoImplementation());
                 SetDisplay(1080, 2400, 2.625f);
+                SetPalette(0xFFFFFFFF, 0xFFF0F4FF, 0xFFD8E2FF, 0xFFADC6FF, 0xFF83A9F9, 0xFF678EDC, 0xFF4D74C0, 0xFF335BA5);
             }
         }
         static void SetEssentials(Type type, object implementation) {

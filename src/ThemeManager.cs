@@ -1,0 +1,86 @@
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui;
+using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Graphics;
+
+namespace DevExpress.Maui.Core.Internal;
+
+/// <summary>
+/// The app-wide theme settings. A change to one refreshes the platform through the
+/// IPlatformThemeManager registered in the app's services.
+/// </summary>
+public static class ThemeManager {
+    static bool applyThemeToSystemBars;
+    static Theme theme;
+    static Color androidStatusBarBackground;
+    static AppTheme statusBarForeground;
+    static Color androidNavigationBarBackground;
+    static AppTheme androidNavigationBarForeground;
+
+    /// <summary>
+    /// Whether the theme's Surface colour fills a system bar that has no colour of its own.
+    /// </summary>
+    public static bool ApplyThemeToSystemBars {
+        get => applyThemeToSystemBars;
+        set {
+            if(applyThemeToSystemBars == value)
+                return;
+            applyThemeToSystemBars = value;
+            OnThemeChanged();
+        }
+    }
+    public static Theme Theme {
+        get => theme;
+        set {
+            if(theme == value)
+                return;
+            theme = value;
+            OnThemeChanged();
+        }
+    }
+    public static Color AndroidStatusBarBackground {
+        get => androidStatusBarBackground;
+        set {
+            if(androidStatusBarBackground == value)
+                return;
+            androidStatusBarBackground = value;
+            OnThemeChanged();
+        }
+    }
+    public static AppTheme StatusBarForeground {
+        get => statusBarForeground;
+        set {
+            if(statusBarForeground == value)
+                return;
+            statusBarForeground = value;
+            OnThemeChanged();
+        }
+    }
+    public static Color AndroidNavigationBarBackground {
+        get => androidNavigationBarBackground;
+        set {
+            if(androidNavigationBarBackground == value)
+                return;
+            androidNavigationBarBackground = value;
+            OnThemeChanged();
+        }
+    }
+    public static AppTheme AndroidNavigationBarForeground {
+        get => androidNavigationBarForeground;
+        set {
+            if(androidNavigationBarForeground == value)
+                return;
+            androidNavigationBarForeground = value;
+            OnThemeChanged();
+        }
+    }
+    /// <summary>
+    /// Follows the app's theme: light unless the app's requested theme is dark.
+    /// </summary>
+    public static bool IsLightTheme => Application.Current?.RequestedTheme != AppTheme.Dark;
+
+    static void OnThemeChanged() {
+        IPlatformApplication.Current?.Services.GetService<IPlatformThemeManager>()?.OnThemeChanged();
+    }
+}
