@@ -23,13 +23,12 @@ namespace Android.StandIn {
         /// current platform application, and its Application gets a handler whose MAUI context
         /// gives the application context.
         /// </summary>
-        public static IApplication Launch(MauiApp app) {
+        public static void Launch(MauiApp app) {
             var platformApplication = new PlatformApplication(app.Services);
             IPlatformApplication.Current = platformApplication;
             var handler = new PlatformApplicationHandler(platformApplication);
             handler.SetMauiContext(new MauiContext(app.Services));
             platformApplication.Application.Handler = handler;
-            return platformApplication.Application;
         }
         /// <summary>
         /// Sets the eight colours of the system palette that the wallpaper gives, from the first
