@@ -78,7 +78,7 @@ namespace DevExpress.Maui.Core.Internal {
 				base.OnFinish();
 				CompletionSource?.TrySetResult();
 			}
-			public override void OnWrite(PageRange[] pages, Android.OS.ParcelFileDescriptor? destination, CancellationSignal cancellationSignal, WriteResultCallback callback) {
+			public override void OnWrite(PageRange[] pages, global::Android.OS.ParcelFileDescriptor? destination, CancellationSignal cancellationSignal, WriteResultCallback callback) {
 				if (cancellationSignal.IsCanceled) {
 					callback.OnWriteCancelled();
 					return;

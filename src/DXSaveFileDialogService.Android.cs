@@ -31,7 +31,7 @@ namespace DevExpress.Maui.Core.Internal {
 			}
 			intent.PutExtra(Intent.ExtraTitle, fileName);
 			Intent pickerIntent = Intent.CreateChooser(intent, "Select file");
-			var tcs = new TaskCompletionSource<Android.Net.Uri>();
+			var tcs = new TaskCompletionSource<global::Android.Net.Uri>();
 			PickCore(pickerIntent, tcs);
 			var uri = await tcs.Task;
 			if (uri == null) return false;
@@ -47,7 +47,7 @@ namespace DevExpress.Maui.Core.Internal {
 			outputStream.Close();
 			return true;
 		}
-		static void PickCore(Intent intent, TaskCompletionSource<Android.Net.Uri> tcs) {
+		static void PickCore(Intent intent, TaskCompletionSource<global::Android.Net.Uri> tcs) {
 			AsyncActivity.RunAsync(intent, RequestCode, (requestCode, resultCode, data) => {
 				if (requestCode != RequestCode) return;
 				if (resultCode == Result.Canceled) {
@@ -115,6 +115,7 @@ namespace DevExpress.Maui.Core.Internal {
 			var activityTask = GetAndRemoveActivityTask(guid);
 			if (activityTask != null) {
 				if (resultCode == Result.Canceled) {
+					activityTask.OnResult?.Invoke(requestCode, resultCode, data);
 					activityTask.TaskCompletionSource.TrySetCanceled();
 				} else {
 					try {

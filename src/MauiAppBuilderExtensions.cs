@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Hosting;
 
 namespace DevExpress.Maui.Core {
@@ -8,6 +9,9 @@ namespace DevExpress.Maui.Core {
         /// </summary>
         public static MauiAppBuilder UseDevExpress(this MauiAppBuilder builder) {
             builder.ConfigureMauiHandlers(handlers => Internal.DevExpressHandlers.SetHandlers(handlers));
+            builder.Services.AddSingleton<Internal.IDXPrintService, Internal.DXPrintService>();
+            builder.Services.AddSingleton<Internal.IDXSaveFileDialogService, Internal.DXSaveFileDialogService>();
+            builder.Services.AddSingleton<Internal.IPlatformThreadUtilsService, Internal.ThreadUtilsService>();
             return builder;
         }
     }

@@ -1,0 +1,5 @@
+namespace DevExpress.Maui.Core.Internal {
+    public interface IPlatformThreadUtilsService {
+        bool IsMainThread { get; }
+    }
+}

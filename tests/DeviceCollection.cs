@@ -1,0 +1,5 @@
+using Xunit;
+
+namespace DevExpress.Maui.Core.Tests {
+    [CollectionDefinition("Device", DisableParallelization = true)] public class DeviceCollection { }
+}
