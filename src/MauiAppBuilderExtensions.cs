@@ -11,6 +11,9 @@ namespace DevExpress.Maui.Core {
         public static MauiAppBuilder UseDevExpress(this MauiAppBuilder builder) {
             builder.ConfigureMauiHandlers(handlers => Internal.DevExpressHandlers.SetHandlers(handlers));
 #if __ANDROID__
+            builder.Services.AddSingleton<Internal.IDXPrintService, Internal.DXPrintService>();
+            builder.Services.AddSingleton<Internal.IDXSaveFileDialogService, Internal.DXSaveFileDialogService>();
+            builder.Services.AddSingleton<Internal.IPlatformThreadUtilsService, Internal.ThreadUtilsService>();
             var platformThemeManager = new Internal.PlatformThemeManager();
             builder.Services.AddSingleton<Internal.IPlatformThemeManager>(platformThemeManager);
             bool initialized = false;

@@ -26,6 +26,7 @@ namespace Android.StandIn {
         public static void Launch(MauiApp app) {
             var platformApplication = new PlatformApplication(app.Services);
             IPlatformApplication.Current = platformApplication;
+            ApplicationContext = platformApplication;
             var handler = new PlatformApplicationHandler(platformApplication);
             handler.SetMauiContext(new MauiContext(app.Services));
             platformApplication.Application.Handler = handler;
