@@ -20,7 +20,7 @@ namespace Android.Views {
     public interface IViewParent {
         void RequestDisallowInterceptTouchEvent(bool disallowIntercept);
     }
-    public class View : Java.Lang.Object {
+    public partial class View : Java.Lang.Object {
         public View(Context context) {
             Context = context;
         }
