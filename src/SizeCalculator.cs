@@ -124,7 +124,7 @@ namespace DevExpress.Maui.Core.Internal {
         /// <summary>
         /// The sorted sizes are treated as levels: assuming every size at or above the current
         /// level is cut to it, the first level whose total reaches the budget is interpolated, e.g.
-        /// 10, 20, 50 with budget 60 gives 25. An empty sequence throws in First.
+        /// 10, 20, 50 with budget 60 gives 30. An empty sequence throws in First.
         /// </summary>
         static double GetUpperBoundaryToFit(this IOrderedEnumerable<double> sizes, double budget) {
             var count = sizes.Count();
