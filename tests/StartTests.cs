@@ -14,6 +14,13 @@ namespace DevExpress.Maui.Core.Tests {
             Assert.IsType<DXLabelHandler>(factory.GetHandler(typeof(DXLabel)));
         }
         [Fact]
+        public void PlatformServicesResolveToTheLibrarysImplementations() {
+            Assert.IsType<DXPrintService>(TestApp.GetService<IDXPrintService>());
+            Assert.IsType<DXSaveFileDialogService>(TestApp.GetService<IDXSaveFileDialogService>());
+            Assert.IsType<ThreadUtilsService>(TestApp.GetService<IPlatformThreadUtilsService>());
+            Assert.IsType<PlatformThemeManager>(TestApp.GetService<IPlatformThemeManager>());
+        }
+        [Fact]
         public void ActualEnableStandardLayoutFallsBackToTheGlobalSetting() {
             var label = new DXLabel();
             DXLabel.GlobalEnableStandardLayout = true;
