@@ -1,3 +1,5 @@
+namespace DevExpress.Maui.Core.Tests;
+
 public class CoreBindableRegistrarTests {
     class Owner : BindableObject {
         public static readonly BindableProperty ValueProperty = BindableRegistrar.New<Owner>()

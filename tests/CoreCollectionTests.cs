@@ -1,3 +1,5 @@
+namespace DevExpress.Maui.Core.Tests;
+
 public class CoreCollectionTests {
     static List<string> Log(DXObservableCollection<string> c, bool viaInterface) {
         var log = new List<string>();

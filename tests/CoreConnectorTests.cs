@@ -1,3 +1,5 @@
+namespace DevExpress.Maui.Core.Tests;
+
 public class CoreConnectorTests {
     [Fact]
     public void ChildrenStandInParentLogicalChildren() {

@@ -1,6 +1,8 @@
 using System.Collections.Specialized;
 using Service = DevExpress.Maui.Core.Internal.HotReloadHelper.VisualDiagnosticsHelper;
 
+namespace DevExpress.Maui.Core.Tests;
+
 public class CoreDiagnosticsTests : HotReloadHelper.IVisualDiagnostics, IDisposable {
     readonly List<string> log = new List<string>();
     public CoreDiagnosticsTests() {

@@ -1,3 +1,5 @@
+namespace DevExpress.Maui.Core.Tests;
+
 public class CoreElementTests {
     class DXElement : DXElementBaseCore {
         public string Log = "";

@@ -1,6 +1,8 @@
 using Microsoft.Maui.Dispatching;
 using Size = Microsoft.Maui.Graphics.Size;
 
+namespace DevExpress.Maui.Core.Tests;
+
 public class CoreUtilityTests {
     class Dispatcher : IDispatcher {
         public bool IsDispatchRequired { get; set; }

@@ -1,5 +1,7 @@
 using System.Runtime.CompilerServices;
 
+namespace DevExpress.Maui.Core.Tests;
+
 public class CoreWeakTests {
     class Subscriber {
         public static int StaticRuns;
