@@ -23,57 +23,27 @@ public static class ThemeManager {
     /// </summary>
     public static bool ApplyThemeToSystemBars {
         get => applyThemeToSystemBars;
-        set {
-            if(applyThemeToSystemBars == value)
-                return;
-            applyThemeToSystemBars = value;
-            OnThemeChanged();
-        }
+        set => SetPropertyHelper.Set(ref applyThemeToSystemBars, value, OnThemeChanged);
     }
     public static Theme Theme {
         get => theme;
-        set {
-            if(theme == value)
-                return;
-            theme = value;
-            OnThemeChanged();
-        }
+        set => SetPropertyHelper.Set(ref theme, value, OnThemeChanged);
     }
     public static Color AndroidStatusBarBackground {
         get => androidStatusBarBackground;
-        set {
-            if(androidStatusBarBackground == value)
-                return;
-            androidStatusBarBackground = value;
-            OnThemeChanged();
-        }
+        set => SetPropertyHelper.Set(ref androidStatusBarBackground, value, OnThemeChanged);
     }
     public static AppTheme StatusBarForeground {
         get => statusBarForeground;
-        set {
-            if(statusBarForeground == value)
-                return;
-            statusBarForeground = value;
-            OnThemeChanged();
-        }
+        set => SetPropertyHelper.Set(ref statusBarForeground, value, OnThemeChanged);
     }
     public static Color AndroidNavigationBarBackground {
         get => androidNavigationBarBackground;
-        set {
-            if(androidNavigationBarBackground == value)
-                return;
-            androidNavigationBarBackground = value;
-            OnThemeChanged();
-        }
+        set => SetPropertyHelper.Set(ref androidNavigationBarBackground, value, OnThemeChanged);
     }
     public static AppTheme AndroidNavigationBarForeground {
         get => androidNavigationBarForeground;
-        set {
-            if(androidNavigationBarForeground == value)
-                return;
-            androidNavigationBarForeground = value;
-            OnThemeChanged();
-        }
+        set => SetPropertyHelper.Set(ref androidNavigationBarForeground, value, OnThemeChanged);
     }
     /// <summary>
     /// Follows the app's theme: light unless the app's requested theme is dark.
