@@ -56,18 +56,19 @@ namespace DevExpress.Maui.Core.Internal {
             Raise(ItemsAdding, itemsAdding, e);
             for(int i = 0; i < list.Count; i++)
                 Items.Insert(index + i, list[i]);
-            RaiseReset();
+            RaiseRangeChanged(NotifyCollectionChangedAction.Add, list, index);
             Raise(ItemsAdded, itemsAdded, e);
         }
         public void RemoveRange(int index, int count) {
             CheckReentrancy();
             if(count == 0)
                 return;
-            var e = new DXObservableCollectionChangedEventArgs<T>(this.Skip(index).Take(count).ToList(), index);
+            var list = this.Skip(index).Take(count).ToList();
+            var e = new DXObservableCollectionChangedEventArgs<T>(list, index);
             Raise(ItemsRemoving, itemsRemoving, e);
             for(int i = 0; i < count; i++)
                 Items.RemoveAt(index);
-            RaiseReset();
+            RaiseRangeChanged(NotifyCollectionChangedAction.Remove, list, index);
             Raise(ItemsRemoved, itemsRemoved, e);
         }
         /// <summary>
@@ -116,10 +117,13 @@ namespace DevExpress.Maui.Core.Internal {
             base.ClearItems();
             Raise(ItemsRemoved, itemsRemoved, e);
         }
-        void RaiseReset() {
+        /// <summary>
+        /// A range is one Add or Remove change that holds its items and their start index.
+        /// </summary>
+        void RaiseRangeChanged(NotifyCollectionChangedAction action, IList items, int index) {
             OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
             OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(action, items, index));
         }
         void Raise(DXEventHandler<DXObservableCollectionChangedEventArgs<T>> typed, DXEventHandler<IDXObservableCollectionChangedEventArgs> untyped, DXObservableCollectionChangedEventArgs<T> e) {
             if(e.Count == 0)

@@ -41,7 +41,7 @@ namespace DevExpress.Maui.Core.Internal {
 			// printing returns or throws.
 			var createdFilePath = Path.Combine(FileSystem.CacheDirectory, printDocumentName);
 			try {
-				using (var file = File.OpenWrite(createdFilePath))
+				using (var file = File.Create(createdFilePath))
 					stream.CopyTo(file);
 				return await PrintAsync(createdFilePath, printJobTitle);
 			} finally {

@@ -95,6 +95,8 @@ namespace DevExpress.Maui.Core.Tests {
             var path = Path.Combine(AndroidDevice.StorageDirectory, "print.pdf");
             File.WriteAllBytes(path, new byte[] { 1, 2, 3 });
             Assert.True(await service.PrintAsync(path, "Job").WaitAsync(timeout));
+            // A longer document left in the cache file must not trail the stream's copy.
+            File.WriteAllBytes(Path.Combine(FileSystem.CacheDirectory, "printDocument"), new byte[2000]);
             Assert.True(await service.PrintAsync(new MemoryStream(new byte[] { 4, 5 }) { Position = 2 }, " ").WaitAsync(timeout));
             var jobs = manager.PrintJobs;
             Assert.Equal(new[] { "Job", "Print Document" }, jobs.Select(x => x.Info.Label));

@@ -30,7 +30,7 @@ public class CoreCollectionTests {
         c.Clear();
         Assert.Equal(new[] {
             "adding1:b:1", "Add", "added1:b:2", "removing0:a:2", "Remove", "removed0:a:1",
-            "adding0:x,y:1", "Reset", "added0:x,y:3", "removing1:y,b:3", "Reset", "removed1:y,b:1",
+            "adding0:x,y:1", "Add", "added0:x,y:3", "removing1:y,b:3", "Remove", "removed1:y,b:1",
             "removing0:x:1", "adding0:z:1", "Replace", "removed0:x:1", "added0:z:1",
             "removing0:z:1", "clearing:1", "Reset", "removed0:z:0" }, log);
     }

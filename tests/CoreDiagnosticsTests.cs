@@ -52,6 +52,15 @@ public class CoreDiagnosticsTests : HotReloadHelper.IVisualDiagnostics, IDisposa
         Assert.Equal(new[] { "-a0", "-b1", "-c2" }, log);
     }
     [Fact]
+    public void HotReloadHelperReportsRangeChangesItemByItem() {
+        var h = new HotReloadHelper(new ContentView());
+        var items = new DXObservableCollection<Label>();
+        items.CollectionChanged += h.OnChildrenCollectionChanged;
+        items.AddRange(Labels("s", "t"));
+        items.RemoveRange(0, 2);
+        Assert.Equal(new[] { "+s", "+t", "-s0", "-t1" }, log);
+    }
+    [Fact]
     public void VisualTreeElementImplTracksAndReportsChildren() {
         var owner = new ContentView();
         Track(owner);
