@@ -26,6 +26,12 @@ namespace DevExpress.Maui.Core {
                 }
                 platformThemeManager.CurrentActivity = activity;
                 platformThemeManager.OnActivityCreated();
+                // The seed colour may not change, so the bars are applied to the new window here.
+                platformThemeManager.UpdateSystemBars();
+            }).OnDestroy(activity => {
+                // Frees the place, so the next activity created, such as the recreated one, is kept.
+                if(platformThemeManager.CurrentActivity == activity)
+                    platformThemeManager.CurrentActivity = null;
             })));
 #endif
             return builder;

@@ -23,8 +23,8 @@ public class PlatformThemeManager : IPlatformThemeManager {
         get => currentActivity;
         set {
             // Only the first activity is kept; later assignments are ignored until the field is
-            // null again.
-            if(currentActivity is not null)
+            // set back to null.
+            if(currentActivity is not null && value is not null)
                 return;
             currentActivity = value;
         }

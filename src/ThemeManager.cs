@@ -12,7 +12,7 @@ namespace DevExpress.Maui.Core.Internal;
 /// </summary>
 public static class ThemeManager {
     static bool applyThemeToSystemBars;
-    static Theme theme;
+    static Theme theme = new Theme(new ColorScheme(Colors.White));
     static Color androidStatusBarBackground;
     static AppTheme statusBarForeground;
     static Color androidNavigationBarBackground;
@@ -25,6 +25,9 @@ public static class ThemeManager {
         get => applyThemeToSystemBars;
         set => SetPropertyHelper.Set(ref applyThemeToSystemBars, value, OnThemeChanged);
     }
+    /// <summary>
+    /// Starts as a plain theme whose Surface is white.
+    /// </summary>
     public static Theme Theme {
         get => theme;
         set => SetPropertyHelper.Set(ref theme, value, OnThemeChanged);

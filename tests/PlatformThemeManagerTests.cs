@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Threading.Tasks;
 using Android.App;
 using Android.OS;
 using Android.StandIn;
@@ -22,6 +24,7 @@ namespace DevExpress.Maui.Core.Tests {
             var manager = Manager();
             var window = manager.CurrentActivity.Window;
             var app = Microsoft.Maui.Controls.Application.Current;
+            var theme = ThemeManager.Theme;
             try {
                 window.DecorView.SystemUiFlags = SystemUiFlags.Fullscreen;
                 ThemeManager.AndroidStatusBarBackground = Colors.Yellow;
@@ -38,7 +41,7 @@ namespace DevExpress.Maui.Core.Tests {
                 ThemeManager.AndroidNavigationBarBackground = null;
                 Assert.Equal(Colors.Blue.ToPlatform(), window.NavigationBarColor);
                 ThemeManager.ApplyThemeToSystemBars = false;
-                ThemeManager.Theme = new Theme(new ColorScheme(Colors.White));
+                ThemeManager.Theme = theme;
                 Assert.Equal(Colors.Blue.ToPlatform(), window.NavigationBarColor);
 
                 app.UserAppTheme = AppTheme.Dark;
@@ -52,6 +55,49 @@ namespace DevExpress.Maui.Core.Tests {
                 app.UserAppTheme = AppTheme.Unspecified;
             }
             new PlatformThemeManager().UpdateSystemBars();
+        }
+        [Fact]
+        public void SettingsMadeBeforeAnActivityReachItsWindow() {
+            var manager = Manager();
+            AndroidDevice.RunOnMainThread(() => { manager.CurrentActivity.Finish(); return 0; });
+            try {
+                ThemeManager.AndroidStatusBarBackground = Color.FromArgb("#3366CC");
+                ThemeManager.AndroidNavigationBarBackground = Color.FromArgb("#C8E6C9");
+                var window = Manager().CurrentActivity.Window;
+                Assert.Equal(Color.FromArgb("#3366CC").ToPlatform(), window.StatusBarColor);
+                Assert.Equal(Color.FromArgb("#C8E6C9").ToPlatform(), window.NavigationBarColor);
+            } finally {
+                ThemeManager.AndroidStatusBarBackground = null;
+                ThemeManager.AndroidNavigationBarBackground = null;
+            }
+        }
+        [Fact]
+        public async Task RecreatedActivityKeepsTheBarsAndAnAsyncActivityDoesNotTakeThem() {
+            var old = Manager().CurrentActivity;
+            var manager = (PlatformThemeManager)TestApp.GetService<IPlatformThemeManager>();
+            try {
+                ThemeManager.AndroidStatusBarBackground = Colors.Orange;
+                var recreated = AndroidDevice.RunOnMainThread(() => AndroidDevice.Recreate(old));
+                Assert.Same(recreated, manager.CurrentActivity);
+                Assert.Equal(Colors.Orange.ToPlatform(), recreated.Window.StatusBarColor);
+                await TestApp.GetService<IDXSaveFileDialogService>().SaveAsync(new MemoryStream(new byte[] { 1 }), "bars.txt", null).WaitAsync(TimeSpan.FromSeconds(5));
+                ThemeManager.AndroidStatusBarBackground = Colors.Purple;
+                Assert.Equal(Colors.Purple.ToPlatform(), recreated.Window.StatusBarColor);
+                Assert.NotEqual(Colors.Purple.ToPlatform(), old.Window.StatusBarColor);
+            } finally {
+                ThemeManager.AndroidStatusBarBackground = null;
+            }
+        }
+        [Fact]
+        public void ThemedBarsWithoutASetThemeGetTheDefaultSurface() {
+            var window = Manager().CurrentActivity.Window;
+            try {
+                ThemeManager.AndroidNavigationBarBackground = null;
+                ThemeManager.ApplyThemeToSystemBars = true;
+                Assert.Equal(Colors.White.ToPlatform(), window.NavigationBarColor);
+            } finally {
+                ThemeManager.ApplyThemeToSystemBars = false;
+            }
         }
         [Fact]
         public void SeedColor() {

@@ -1,6 +1,7 @@
 // Stand-in for the platform side of a launched MAUI app on the device: the platform application
 // that holds the app's services, its Application with a handler and MAUI context, the Android
-// lifecycle events raised when an activity is created, and the device's wallpaper palette.
+// lifecycle events raised when an activity is created or destroyed, and the device's wallpaper
+// palette.
 using System;
 using Android.App;
 using Android.Content;
@@ -44,6 +45,9 @@ namespace Android.StandIn {
         }
         static partial void OnActivityCreated(Activity activity, Bundle savedInstanceState) {
             IPlatformApplication.Current?.Services.GetService<ILifecycleEventService>()?.InvokeEvents<AndroidLifecycle.OnCreate>(nameof(AndroidLifecycle.OnCreate), del => del(activity, savedInstanceState));
+        }
+        static partial void OnActivityDestroyed(Activity activity) {
+            IPlatformApplication.Current?.Services.GetService<ILifecycleEventService>()?.InvokeEvents<AndroidLifecycle.OnDestroy>(nameof(AndroidLifecycle.OnDestroy), del => del(activity));
         }
 
         class PlatformApplication : Context, IPlatformApplication {

@@ -34,11 +34,12 @@ namespace Android.StandIn {
         /// <summary>
         /// Destroys and recreates the activity as a configuration change does: its saved state
         /// goes to the new instance's OnCreate, which also gets the results the old one awaited.
-        /// Call on the main thread.
+        /// The old instance is destroyed before the new one is created. Call on the main thread.
         /// </summary>
         public static Activity Recreate(Activity activity) {
             var state = new Bundle();
             activity.PerformSaveInstanceState(state);
+            OnActivityDestroyed(activity);
             var front = CurrentActivity;
             var recreated = Launch((Activity)Activator.CreateInstance(activity.GetType()), activity.Intent, activity.Caller, activity.CallerRequestCode, state);
             if(front != activity) {

@@ -103,14 +103,17 @@ namespace Android.StandIn {
             return activity;
         }
         static partial void OnActivityCreated(Activity activity, Bundle savedInstanceState);
+        static partial void OnActivityDestroyed(Activity activity);
         static partial void HandleSystemIntent(Activity caller, Intent intent, int requestCode);
         /// <summary>
-        /// Returns to the caller, which gets the finished activity's result.
+        /// Returns to the caller, which gets the finished activity's result; then the finished
+        /// activity is destroyed.
         /// </summary>
         internal static void OnActivityFinished(Activity activity) {
             if(CurrentActivity == activity)
                 CurrentActivity = activity.Caller;
             activity.Caller?.PerformActivityResult(activity.CallerRequestCode, activity.ResultCode, activity.ResultData);
+            OnActivityDestroyed(activity);
         }
         /// <summary>
         /// Delivers a system activity's result to the activity that asked for it.

@@ -1,5 +1,5 @@
 // Stand-in for MAUI's Android lifecycle events, which its portable build lacks: the activity-created
-// event that an app's start subscribes to and the device raises when it creates an activity.
+// and activity-destroyed events that an app's start subscribes to and the device raises.
 using System;
 using Android.App;
 using Android.OS;
@@ -7,6 +7,7 @@ using Android.OS;
 namespace Microsoft.Maui.LifecycleEvents {
     public static class AndroidLifecycle {
         public delegate void OnCreate(Activity activity, Bundle savedInstanceState);
+        public delegate void OnDestroy(Activity activity);
     }
     public interface IAndroidLifecycleBuilder : ILifecycleBuilder { }
     public static class AndroidLifecycleExtensions {
@@ -20,6 +21,10 @@ namespace Microsoft.Maui.LifecycleEvents {
         }
         public static IAndroidLifecycleBuilder OnCreate(this IAndroidLifecycleBuilder lifecycle, AndroidLifecycle.OnCreate del) {
             lifecycle.AddEvent(nameof(AndroidLifecycle.OnCreate), del);
+            return lifecycle;
+        }
+        public static IAndroidLifecycleBuilder OnDestroy(this IAndroidLifecycleBuilder lifecycle, AndroidLifecycle.OnDestroy del) {
+            lifecycle.AddEvent(nameof(AndroidLifecycle.OnDestroy), del);
             return lifecycle;
         }
 
