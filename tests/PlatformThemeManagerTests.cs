@@ -73,8 +73,8 @@ namespace DevExpress.Maui.Core.Tests {
         }
         [Fact]
         public async Task RecreatedActivityKeepsTheBarsAndAnAsyncActivityDoesNotTakeThem() {
-            var old = Manager().CurrentActivity;
-            var manager = (PlatformThemeManager)TestApp.GetService<IPlatformThemeManager>();
+            var manager = Manager();
+            var old = manager.CurrentActivity;
             try {
                 ThemeManager.AndroidStatusBarBackground = Colors.Orange;
                 var recreated = AndroidDevice.RunOnMainThread(() => AndroidDevice.Recreate(old));
