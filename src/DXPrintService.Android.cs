@@ -26,7 +26,7 @@ namespace DevExpress.Maui.Core.Internal {
 			var printJob = printManager.Print(jobTitle, adapter, null);
 			// Polls every 20 ms until the job leaves the Created state.
 			await WaitPrintJobExecution(printJob);
-			creationTaskSource.TrySetResult();
+			// The adapter completes the task in OnFinish, when the framework is done with the job.
 			await creationTaskSource.Task;
 			return printJob.Info.State != PrintJobState.Canceled && printJob.Info.State != PrintJobState.Failed;
 		}

@@ -36,7 +36,7 @@ namespace DevExpress.Maui.Core.Internal {
 			var uri = await tcs.Task;
 			if (uri == null) return false;
 			Platform.CurrentActivity.ContentResolver.OpenFileDescriptor(uri, "w").Close();
-			var pfd2 = Platform.CurrentActivity.ContentResolver.OpenFileDescriptor(uri, "w");
+			using var pfd2 = Platform.CurrentActivity.ContentResolver.OpenFileDescriptor(uri, "w");
 			using var outputStream = new Java.IO.FileOutputStream(pfd2.FileDescriptor);
 			if (data.CanSeek) data.Position = 0;
 			// Copies in 1024-byte chunks until Read returns 0.

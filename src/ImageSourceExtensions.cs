@@ -37,7 +37,8 @@ namespace DevExpress.Maui.Core.Internal {
 #pragma warning disable CA1416
             // Only PNG is written here; Value is read without a null check, so a failed image load
             // throws.
-            PlatformImageToPngStream(platformImage.Value, stream);
+            using(platformImage)
+                PlatformImageToPngStream(platformImage.Value, stream);
 #pragma warning restore CA1416
         }
         public static async Task<System.IO.MemoryStream> GetStreamAsync(this IImageSource imageSource, IMauiContext mauiContext) {

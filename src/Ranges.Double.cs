@@ -77,7 +77,7 @@ namespace DevExpress.Maui.Core.Internal {
 				this.max = max;
 			}
 		}
-		public bool IsWithin(int value) {
+		public bool IsWithin(double value) {
 			if(!IsValid) return false;
 			return value >= min && value <= max;
 		}

@@ -38,10 +38,13 @@ namespace DevExpress.Maui.Core.Internal {
         }
 
         public void Raise(object sender, TEventArgs e) {
-            // Handlers are invoked on a snapshot taken outside the lock, so a handler may Add or
-            // Remove during Raise; only entries whose target was already collected are removed
-            // afterwards.
-            var removeHandlers = weakHandlers.ToList().Where(x => !Invoke(x, sender, e)).ToList();
+            // Handlers are invoked outside the lock on a snapshot taken under it, so a handler may
+            // Add or Remove during Raise; only entries whose target was already collected are
+            // removed afterwards.
+            List<WeakHandler> handlers;
+            lock(weakHandlers)
+                handlers = weakHandlers.ToList();
+            var removeHandlers = handlers.Where(x => !Invoke(x, sender, e)).ToList();
             lock(weakHandlers)
                 removeHandlers.ForEach(x => weakHandlers.Remove(x));
         }

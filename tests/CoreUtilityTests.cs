@@ -1,3 +1,4 @@
+using System.Globalization;
 using Microsoft.Maui.Dispatching;
 using Size = Microsoft.Maui.Graphics.Size;
 
@@ -69,6 +70,13 @@ public class CoreUtilityTests {
         var c = new SizeWithSingleValueTypeConverter();
         Assert.Equal(new Size(10), c.ConvertFrom(null, null, "10"));
         Assert.Equal(new Size(10, 20), c.ConvertFrom(null, null, "10,20"));
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try {
+            Assert.Equal(new Size(2.5), c.ConvertFrom(null, null, "2.5"));
+        } finally {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
     [Fact]
     public void FontBuilderAppliesFamilyAndAttributes() {
