@@ -193,7 +193,7 @@ namespace DevExpress.Maui.Core.Internal {
         internal void RaiseTapReleased(Point pos) => RaiseTapCore(pos, tapReleased);
         internal void RaisePan(Point position, Point translation, GestureStatus status) => RaisePanCore(position, translation, status, pan);
         internal void RaiseSwipe(SwipeDirection direction) => RaiseSwipeCore(direction, swipe);
-        internal void RaisePinch(double x, Point pt, GestureStatus status) => RaisePinchCore(x, pt, status);
+        internal void RaisePinch(double scale, Point pt, GestureStatus status) => RaisePinchCore(scale, pt, status);
         /// <summary>
         /// Pushes the current settings to the platform recognizer; if none exists yet, nothing
         /// happens, and the next setter or subscription call pushes them again.
@@ -251,9 +251,9 @@ namespace DevExpress.Maui.Core.Internal {
         /// Unlike the other raise methods this one has no handler check, so it depends on Update
         /// having enabled pinch only while a Pinch handler is attached.
         /// </summary>
-        void RaisePinchCore(double x, Point pt, GestureStatus status) {
+        void RaisePinchCore(double scale, Point pt, GestureStatus status) {
             if (!owner.IsEnabled) return;
-            PinchEventArgs.Set(status, x, pt);
+            PinchEventArgs.Set(status, scale, pt);
             pinch(owner, PinchEventArgs);
             PinchEventArgs.Clear();
         }

@@ -36,8 +36,8 @@ namespace DevExpress.Maui.Core.Internal {
 			var uri = await tcs.Task;
 			if (uri == null) return false;
 			Platform.CurrentActivity.ContentResolver.OpenFileDescriptor(uri, "w").Close();
-			using var pfd2 = Platform.CurrentActivity.ContentResolver.OpenFileDescriptor(uri, "w");
-			using var outputStream = new Java.IO.FileOutputStream(pfd2.FileDescriptor);
+			using var pfd = Platform.CurrentActivity.ContentResolver.OpenFileDescriptor(uri, "w");
+			using var outputStream = new Java.IO.FileOutputStream(pfd.FileDescriptor);
 			if (data.CanSeek) data.Position = 0;
 			// Copies in 1024-byte chunks until Read returns 0.
 			var buffer = new byte[1024];

@@ -5,10 +5,10 @@ namespace DevExpress.Maui.Core.Internal {
         /// A selector is resolved against this item and container; a plain template is returned as
         /// is.
         /// </summary>
-        public static DataTemplate SelectTemplate(this DataTemplate x, object item, BindableObject container) {
-            if (x is DataTemplateSelector selector)
+        public static DataTemplate SelectTemplate(this DataTemplate template, object item, BindableObject container) {
+            if (template is DataTemplateSelector selector)
                 return selector.SelectTemplate(item, container);
-            return x;
+            return template;
         }
     }
 }

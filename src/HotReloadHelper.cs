@@ -88,17 +88,17 @@ namespace DevExpress.Maui.Core.Internal {
         public void SubscribeChildren<TItem>(ObservableCollection<TItem> children) where TItem : IVisualTreeElement {
             if (!Debugger.IsAttached && !VisualDiagnosticsHelper.IsInTest)
                 return;
-            if (children is DXObservableCollection<TItem> core) {
-                core.Clearing += OnChildrenClearing<TItem>;
-            } else if (children is ObservableCollectionCore<TItem> dxObservableCollection) {
+            if (children is DXObservableCollection<TItem> dxObservableCollection) {
                 dxObservableCollection.Clearing += OnChildrenClearing<TItem>;
+            } else if (children is ObservableCollectionCore<TItem> core) {
+                core.Clearing += OnChildrenClearing<TItem>;
             }
         }
         public void UnsubscribeChildren<TItem>(ObservableCollection<TItem> children) where TItem : IVisualTreeElement {
-            if (children is DXObservableCollection<TItem> core) {
-                core.Clearing -= OnChildrenClearing<TItem>;
-            } else if (children is ObservableCollectionCore<TItem> dxObservableCollection) {
+            if (children is DXObservableCollection<TItem> dxObservableCollection) {
                 dxObservableCollection.Clearing -= OnChildrenClearing<TItem>;
+            } else if (children is ObservableCollectionCore<TItem> core) {
+                core.Clearing -= OnChildrenClearing<TItem>;
             }
         }
         /// <summary>

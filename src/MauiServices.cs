@@ -96,7 +96,7 @@ namespace DevExpress.Maui.Core.Internal {
     public delegate void BPChangeDelegate<TOwner, in T>(TOwner x, T ov, T nv);
     public interface IDXPrintService {
         Task<bool> PrintAsync(string filePath, string jobTitle);
-        Task<bool> PrintAsync(Stream stream, string JobTitle);
+        Task<bool> PrintAsync(Stream stream, string jobTitle);
     }
     /// <summary>
     /// Offsets and extents are in the same units as the viewport, so the scrollable range on each

@@ -109,14 +109,12 @@ public class PlatformThemeManager : IPlatformThemeManager {
             return;
         // Theme surface color is the fallback for both bars only when theming the bars is enabled;
         // otherwise the fallback is null and the bar color is left untouched.
-        var applyThemeToBars = ThemeManager.ApplyThemeToSystemBars ? ThemeManager.Theme.Scheme.Surface : null;
-        var defaultStatusBarColor = applyThemeToBars;
-        var defaultNavigationBarColor = applyThemeToBars;
+        var defaultBarColor = ThemeManager.ApplyThemeToSystemBars ? ThemeManager.Theme.Scheme.Surface : null;
         // Precedence: the current page behavior, then the theme manager setting, then the theme
         // fallback.
-        var bg = CurrentSystemBarBehavior?.AndroidStatusBarBackground ?? ThemeManager.AndroidStatusBarBackground ?? defaultStatusBarColor;
+        var bg = CurrentSystemBarBehavior?.AndroidStatusBarBackground ?? ThemeManager.AndroidStatusBarBackground ?? defaultBarColor;
         var brightBars = CurrentSystemBarBehavior?.StatusBarForeground ?? ThemeManager.StatusBarForeground;
-        var navBg = CurrentSystemBarBehavior?.AndroidNavigationBarBackground ?? ThemeManager.AndroidNavigationBarBackground ?? defaultNavigationBarColor;
+        var navBg = CurrentSystemBarBehavior?.AndroidNavigationBarBackground ?? ThemeManager.AndroidNavigationBarBackground ?? defaultBarColor;
         var navBrightBars = CurrentSystemBarBehavior?.AndroidNavigationBarForeground ?? ThemeManager.AndroidNavigationBarForeground;
         // Unspecified follows the app theme; a light foreground setting sets the light-bar flag,
         // which draws dark icons.
