@@ -95,8 +95,6 @@ namespace DevExpress.Maui.Core.Internal {
                 else
                     child.PropertyChanged -= OnLogicalChildPropertyChanged;
             }
-            var collection = isVisibleChild ? (IReadOnlyList<Element>)VisualChildren : LogicalChildren;
-            int modelIndex = AllChildrenCore.ConvertIndex(collection, index);
             Parent.RemoveLogicalChild(child);
             // Clearing the inherited context stops a removed child from keeping the parent's data.
             UpdateChildBindingContext(child, null);

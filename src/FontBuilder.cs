@@ -10,9 +10,9 @@ namespace DevExpress.Maui.Core.Internal {
         /// </summary>
         public static Font CreateFont(FontAttributes fontAttributes, string fontFamily, double fontSize, bool fontAutoScalingEnabled = true) {
             if (fontFamily == null) {
-                return Microsoft.Maui.Font.SystemFontOfSize(fontSize, FontWeight.Regular, FontSlant.Default, fontAutoScalingEnabled).WithAttributes(fontAttributes);
+                return Font.SystemFontOfSize(fontSize, FontWeight.Regular, FontSlant.Default, fontAutoScalingEnabled).WithAttributes(fontAttributes);
             }
-            return global::Microsoft.Maui.Font.OfSize(fontFamily, fontSize, FontWeight.Regular, FontSlant.Default, fontAutoScalingEnabled).WithAttributes(fontAttributes);
+            return Font.OfSize(fontFamily, fontSize, FontWeight.Regular, FontSlant.Default, fontAutoScalingEnabled).WithAttributes(fontAttributes);
         }
     }
 }

@@ -24,16 +24,14 @@ public class OnDisplaySizeExtension : IMarkupExtension {
     /// front, so the result is fixed at load time.
     /// </summary>
     public object ProvideValue(IServiceProvider serviceProvider) {
-        IProvideValueTarget ipv = serviceProvider?.GetService<IProvideValueTarget>();
-        if(ipv == null)
+        IProvideValueTarget pvt = serviceProvider?.GetService<IProvideValueTarget>();
+        if(pvt == null)
             throw new ArgumentException();
-        IProvideValueTarget pvt = ipv;
         BindableProperty prop;
         PropertyInfo propInfo = null;
-        object keyValue = pvt.TargetObject;
         // Inside a style Setter the target object is the Setter itself, so the property type comes
         // from the Setter's property.
-        if(keyValue is Setter setter) {
+        if(pvt.TargetObject is Setter setter) {
             prop = setter.Property;
         }
         else {

@@ -26,20 +26,19 @@ public abstract class OnScreenSizeExtensionBase : IMarkupExtension {
     public IValueConverter Converter { get; set; }
     public object ConverterParameter { get; set; }
     public object ProvideValue(IServiceProvider serviceProvider) {
-        IProvideValueTarget ipv = serviceProvider?.GetService<IProvideValueTarget>();
-        if (ipv == null)
+        IProvideValueTarget pvt = serviceProvider?.GetService<IProvideValueTarget>();
+        if (pvt == null)
             throw new ArgumentException();
-        IProvideValueTarget pvt = ipv;
-        object keyValue = pvt.TargetObject;
+        object targetObject = pvt.TargetObject;
         // A Setter cannot be updated later, so it gets a one-way Binding to a private source whose
         // Value is refreshed instead.
-        if (keyValue is Setter setter) {
+        if (targetObject is Setter setter) {
             prop = setter.Property;
         }
         else {
             setter = null;
             // Held weakly so the static display event does not keep the target element alive.
-            targetRef = new WeakReference(keyValue);
+            targetRef = new WeakReference(targetObject);
             prop = pvt.TargetProperty as BindableProperty;
             propInfo = pvt.TargetProperty as PropertyInfo;
         }
